@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class endLevelLock : MonoBehaviour {
+
+	public GameObject door;
+	public GameObject[] enemies;
+
+	// Use this for initialization
+	void Start () {
+		door.GetComponent<BoxCollider2D> ().enabled = false;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		int t = 0;
+		// Destroyed enemies compare equal to null in Unity, so t counts the dead ones.
+		foreach(GameObject enemy in enemies){
+			if(enemy == null){
+				t++;
+			}
+		}
+		if(t == enemies.Length){
+			door.GetComponent<BoxCollider2D> ().enabled = true;
+		}
+	}
+}
