@@ -293,8 +293,9 @@ public class enemyController : MonoBehaviour {
 			}
 		}
 
+		// Below 0, so that the death block in Update runs, once.
 		if (coll.gameObject.tag == "death") {
-			health = 0;
+			health = -1;
 		}
 	}
 

@@ -296,10 +296,10 @@ public class menuController : MonoBehaviour {
 	}
 
 	public void buy3jerks(){
-		// Costs 50 crystals and sets curJerks to 1 rather than adding, then refreshes the counter.
+		// Costs 50 crystals and adds 3 jerks, then refreshes the counter.
 		if(PlayerPrefs.GetInt ("crystals") > 49){
 			PlayerPrefs.SetInt("crystals", PlayerPrefs.GetInt ("crystals") - 50);
-			GameObject.Find ("character").GetComponent<charController>().curJerks = 1;
+			GameObject.Find ("character").GetComponent<charController>().curJerks += 3;
 			GameObject.Find ("character").GetComponent<charController>().showJerk();
 			GameObject.Find ("crystalsText2").GetComponent<Text>().text = "" + PlayerPrefs.GetInt ("crystals");
 		}else{
