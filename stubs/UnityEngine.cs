@@ -271,8 +271,6 @@ namespace UnityEngine {
 			t = Math.Clamp(t, 0, 1);
 			return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
 		}
-
-		public override string ToString() { return new Vector3(x, y, 0).ToString(); }
 	}
 
 	public struct Vector3 {
