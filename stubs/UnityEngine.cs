@@ -74,7 +74,7 @@ namespace UnityEngine {
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return active; } }
 		internal override bool destroyed { get { return base.destroyed || transform.parent is not null && transform.parent.gameObject.destroyed; } }
-		internal bool live { get { return !destroyed && active && (transform.parent is null || transform.parent.gameObject.live); } }
+		internal bool live { get { return !base.destroyed && active && (transform.parent is null || transform.parent.gameObject.live); } }
 
 		public void SetActive(bool value) { active = value; }
 
