@@ -18,7 +18,8 @@ static Branch.BranchCallbackWithParams mc;
 			PlayerPrefs.SetInt("firststart",1);
 			PlayerPrefs.SetInt("start",6);
 		}
-		// Runs every launch: 6 drops to 5, so the reset repeats every sixth launch.
+		// Runs every launch: 6 drops to 5. The main menu's Start puts a 0 back to 5, so the reset
+		// does not repeat while each launch reaches the main menu.
 		PlayerPrefs.SetInt("start",PlayerPrefs.GetInt("start")-1);
 		PlayerPrefs.SetInt("rateus",0);
 	}
