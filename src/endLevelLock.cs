@@ -12,14 +12,14 @@ public class endLevelLock : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		int t = 0;
-		// Destroyed enemies compare equal to null in Unity, so t counts the dead ones.
+		int deadEnemies = 0;
+		// Destroyed enemies compare equal to null in Unity.
 		foreach(GameObject enemy in enemies){
 			if(enemy == null){
-				t++;
+				deadEnemies++;
 			}
 		}
-		if(t == enemies.Length){
+		if(deadEnemies == enemies.Length){
 			door.GetComponent<BoxCollider2D> ().enabled = true;
 		}
 	}
