@@ -118,15 +118,15 @@ public class enemyController : MonoBehaviour {
 				if (attack < 0) {
 					if(mummy){
 						Transform cameraT = GameObject.Find("Main Camera").transform;
-						float a = 90;
+						float angle = 90;
 						
 						if(!movingRight){
-							a = 270;
+							angle = 270;
 						}
 						
 						// The storm spawns at the camera's x and y with z 10. It is turned 90 or
 						// 270 degrees to match the enemy's facing.
-						GameObject storm_ = (Instantiate (storm, new Vector3 (cameraT.position.x, cameraT.position.y, 10), Quaternion.Euler(0, 0, a)) as ParticleSystem).gameObject;
+						GameObject storm_ = (Instantiate (storm, new Vector3 (cameraT.position.x, cameraT.position.y, 10), Quaternion.Euler(0, 0, angle)) as ParticleSystem).gameObject;
 						Destroy (storm_, 2);
 						
 						player.GetComponent<charController>().takeDamage(10f, true);
