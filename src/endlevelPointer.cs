@@ -18,7 +18,6 @@ public class endlevelPointer : MonoBehaviour
         player = GameObject.FindGameObjectWithTag("Player").transform;
         Tansy = GameObject.Find("Tansy").transform;
 
-        waypoints = new Transform[transform.childCount];
         // GetComponentsInChildren includes this object's own Transform at index 0, so the real
         // waypoints start at 1.
         waypoints = transform.GetComponentsInChildren<Transform>();
